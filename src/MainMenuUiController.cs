@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class MainMenuUiController : MonoBehaviour
+{
+    // The canvas that popups are parented to.
+    public GameObject canvasObj;
+}

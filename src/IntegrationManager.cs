@@ -71,8 +71,8 @@ public class IntegrationManager : MonoBehaviour
 		
 		if (hasInappPurchases) {
 			// We still can check status of billing with IsConnected  property, if you whant to learn current billing status
+			UM_InAppPurchaseManager.Client.OnBillingConnectFinishedAction += OnConnectFinished;
 			UM_InAppPurchaseManager.Client.Connect ();
-			UM_InAppPurchaseManager.Client.OnPurchaseFinished += OnPurchaseFlowFinishedAction;
 
 		}
 		if (hasChartboostAds) {
@@ -85,6 +85,7 @@ public class IntegrationManager : MonoBehaviour
 			Chartboost.didCacheRewardedVideo += didCacheRewardedVideo;
 			Chartboost.shouldDisplayRewardedVideo += shouldDisplayRewardedVideo;
 			Chartboost.didCompleteRewardedVideo += didCompleteRewardedVideo;
+			Chartboost.didDisplayRewardedVideo += didDisplayRewardedVideo;
 		}
 
 		if (hasServices) {
@@ -125,6 +126,8 @@ public class IntegrationManager : MonoBehaviour
 		UM_AdManager.StartInterstitialAd();
 		
 		UM_AdManager.LoadInterstitialAd();
+
+		UM_AdManager.LoadRewardedVideoAd();
 		
 		banner = UM_AdManager.CreateAdBanner (TextAnchor.LowerCenter, GADBannerSize.SMART_BANNER);
 
@@ -154,6 +157,8 @@ public class IntegrationManager : MonoBehaviour
 		if (PlayerPrefs.GetInt ("AddsBought") == 1)
 			return;
 
+		UM_AdManager.ShowRewardedVideoAd();
+		UM_AdManager.LoadRewardedVideoAd();
 	}
 	#endregion GoogleAdmob
 
@@ -353,14 +358,15 @@ public class IntegrationManager : MonoBehaviour
 							FindObjectOfType<StoreUIController>().updateTotalCoinsText();
 						}
 					}
-                }
-                else if (typeOfReward.Equals("Retry") && FindObjectOfType<VideoToContinue> () != null)
-                {
-					FindObjectOfType<VideoToContinue> ().videoClickandComplete ();
-					return;
+					else if (typeOfReward.Equals("Retry") && FindObjectOfType<VideoToContinue> () != null)
+					{
+						FindObjectOfType<VideoToContinue> ().videoClickandComplete ();
+						return;
+					}
                 }
             };
 			HZIncentivizedAd.SetDisplayListener(listener);
+			HZIncentivizedAd.Show();
         }
         else
         {
@@ -400,6 +406,7 @@ public class IntegrationManager : MonoBehaviour
 
             };
             HZIncentivizedAd.SetDisplayListener(listener);
+            HZIncentivizedAd.Show();
         }
         else
         {

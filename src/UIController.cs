@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Heyzap;
 
 
 
@@ -167,7 +168,11 @@ public class UIController : BaseUI
 
     public void watchVideo()
     {
-
+        // Heyzap is tried first, then Unity Ads, as VideoToContinue does for its continue.
+        if (HZIncentivizedAd.IsAvailable())
+            IntegrationManager.Instance.ShowHeyzApp_RewardsVideo("Coins", 50);
+        else if (IntegrationManager.Instance.hasUnityAds_RewardedVideo())
+            IntegrationManager.Instance.ShowUnityAds_RewardedVideo("Coins", 50);
     }
     #region SCREEN_BTN_SET_REALISTIC
     public void setRealisticControls()

@@ -40,7 +40,7 @@ public class VideoToContinue : MonoBehaviour {
 
     bool isAddAvailable()
     {
-        if (HZIncentivizedAd.isAvailable() && PlayerPrefs.GetInt("currentChance", 0) < 1)
+        if (HZIncentivizedAd.IsAvailable() && PlayerPrefs.GetInt("currentChance", 0) < 1)
             return true;
         return false;
     }

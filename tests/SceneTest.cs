@@ -37,8 +37,6 @@ public abstract class SceneTest
 
     protected static int Count(string name) => PlayerLoop.Objects.Count(o => o.name == name);
 
-    protected static GameObject Named(string name) => PlayerLoop.Objects.First(o => o.name == name);
-
     // The titles of the popups on screen, oldest first.
     protected static string[] Popups() =>
         PlayerLoop.Objects.Where(o => o.name == "MyPopup").Select(o => o.GetComponent<GenericPopUp>().titleText.text).ToArray();

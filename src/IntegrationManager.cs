@@ -260,7 +260,7 @@ public class IntegrationManager : MonoBehaviour
 				break;
 
 			} else if ((_reward == "Coins") && (FindObjectOfType<TopbarScore> () != null) && (FindObjectOfType<StoreManager> () != null)) {
-				FindObjectOfType<StoreManager> ().addCoins (50);
+				FindObjectOfType<StoreManager> ().addCoins (_value);
 				FindObjectOfType<StoreUIController> ().updateTotalCoinsText ();
 				print ("Yes i m in");
 			}
@@ -284,6 +284,9 @@ public class IntegrationManager : MonoBehaviour
 			if (NeedPopup) {
 				GameObject MyPopup = Instantiate (PopUpObj) as GameObject;
 				MyPopup.name = "MyPopup";
+				if (CanvasObj == null) {
+					SetParentObj ();
+				}
 				MyPopup.transform.SetParent (CanvasObj.transform, false);
 				MyPopup.GetComponent<GenericPopUp> ().setPopUp ("Video Skipped", "You have skipped the video, try again (Unity) ", "OK", "ok");
 			}
@@ -294,6 +297,9 @@ public class IntegrationManager : MonoBehaviour
 			if (NeedPopup) {
 				GameObject MyPopup = Instantiate (PopUpObj) as GameObject;
 				MyPopup.name = "MyPopup";
+				if (CanvasObj == null) {
+					SetParentObj ();
+				}
 				MyPopup.transform.SetParent (CanvasObj.transform, false);
 				MyPopup.GetComponent<GenericPopUp> ().setPopUp ("Video Failed", "Check you internet connection (Unity)", "OK", "ok");
 			}
@@ -354,7 +360,7 @@ public class IntegrationManager : MonoBehaviour
 					else if (typeOfReward.Equals("Coins"))
 					{
 						if(FindObjectOfType<TopbarScore>() != null && FindObjectOfType<StoreManager>() != null){
-							FindObjectOfType<StoreManager>().addCoins(50);
+							FindObjectOfType<StoreManager>().addCoins(valueOfReward);
 							FindObjectOfType<StoreUIController>().updateTotalCoinsText();
 						}
 					}

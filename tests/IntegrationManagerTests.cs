@@ -90,12 +90,17 @@ public class IntegrationManagerTests : SceneTest
     public void SkippedOrFailedUnityVideosRewardNothingAndSaySo()
     {
         Frames(1);
+        var canvas = im.CanvasObj;
+        // With the popups' canvas unset, each popup looks it up again.
+        im.CanvasObj = null;
         Advertisement.Service.nextResult = ShowResult.Skipped;
         im.ShowUnityAds_RewardedVideo("Coins", 50);
+        im.CanvasObj = null;
         Advertisement.Service.nextResult = ShowResult.Failed;
         im.ShowUnityAds_RewardedVideo("Coins", 50);
         Assert.Equal(0, Coins);
         Assert.Equal(new[] { "Video Skipped", "Video Failed" }, Popups().Skip(1));
+        Assert.Same(canvas, im.CanvasObj);
     }
 
     [Fact]

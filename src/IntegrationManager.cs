@@ -265,7 +265,7 @@ public class IntegrationManager : MonoBehaviour
 				print ("Yes i m in");
 			}
 			if (NeedPopup) {
-				GameObject MyPopup = Instantiate (PopUpObj) as GameObject;
+				GameObject MyPopup = Instantiate (PopUpObj);
 				MyPopup.name = "MyPopup";
 			
 			if (CanvasObj == null) {
@@ -282,7 +282,7 @@ public class IntegrationManager : MonoBehaviour
             UnityEngine.Debug.LogWarning("Video was skipped.");
 
 			if (NeedPopup) {
-				GameObject MyPopup = Instantiate (PopUpObj) as GameObject;
+				GameObject MyPopup = Instantiate (PopUpObj);
 				MyPopup.name = "MyPopup";
 				if (CanvasObj == null) {
 					SetParentObj ();
@@ -295,7 +295,7 @@ public class IntegrationManager : MonoBehaviour
             UnityEngine.Debug.LogError ("Video failed to show.");
 
 			if (NeedPopup) {
-				GameObject MyPopup = Instantiate (PopUpObj) as GameObject;
+				GameObject MyPopup = Instantiate (PopUpObj);
 				MyPopup.name = "MyPopup";
 				if (CanvasObj == null) {
 					SetParentObj ();
@@ -390,7 +390,7 @@ public class IntegrationManager : MonoBehaviour
                 {
                     if (NeedPopup)
                     {
-                        GameObject MyPopup = Instantiate(PopUpObj) as GameObject;
+                        GameObject MyPopup = Instantiate(PopUpObj);
                         MyPopup.name = "MyPopup";
                         MyPopup.transform.SetParent(CanvasObj.transform, false);
                     	MyPopup.GetComponent<GenericPopUp>().setPopUp("Get your reward", "You have completed the video, collect your reward of (Heyzap)", "Collect", "ok");
@@ -402,7 +402,7 @@ public class IntegrationManager : MonoBehaviour
                 {
                     if (NeedPopup)
                     {
-                        GameObject MyPopup = Instantiate(PopUpObj) as GameObject;
+                        GameObject MyPopup = Instantiate(PopUpObj);
                         MyPopup.name = "MyPopup";
                         MyPopup.transform.SetParent(CanvasObj.transform, false);
                         MyPopup.GetComponent<GenericPopUp>().setPopUp("Video incompleted", "Check you internet connection (heyzapp)", "OK", "ok");
@@ -417,7 +417,7 @@ public class IntegrationManager : MonoBehaviour
         else
         {
 			if (NeedPopup) {
-				GameObject MyPopup = Instantiate (PopUpObj) as GameObject;
+				GameObject MyPopup = Instantiate (PopUpObj);
 				MyPopup.name = "MyPopup";
 				MyPopup.transform.SetParent (CanvasObj.transform, false);
 				MyPopup.GetComponent<GenericPopUp> ().setPopUp ("Video Unavailable", "Check you internet connection (heyzapp)", "OK", "ok");
@@ -478,7 +478,7 @@ public class IntegrationManager : MonoBehaviour
 		else
 		
 		{	
-			GameObject MyPopup = Instantiate (PopUpObj) as GameObject;
+			GameObject MyPopup = Instantiate (PopUpObj);
 			MyPopup.name = "MyPopup";
 			MyPopup.transform.SetParent (CanvasObj.transform, false);
 			MyPopup.GetComponent<GenericPopUp> ().setPopUp ("Video Not Available", "Please Check your Internet Connection", "OK", "ok");
@@ -526,7 +526,7 @@ public class IntegrationManager : MonoBehaviour
 	private void OnConnectFinished(UM_BillingConnectionResult result) {
         if(result.isSuccess) {
 			if (NeedPopup) {
-				GameObject MyPopup = Instantiate (PopUpObj) as GameObject;
+				GameObject MyPopup = Instantiate (PopUpObj);
 				MyPopup.name = "MyPopup";
 				MyPopup.transform.SetParent (CanvasObj.transform, false);
 				MyPopup.GetComponent<GenericPopUp> ().setPopUp ("Billing Initiated Success", "Successful to purchased (inapp)", "OK", "ok");
@@ -534,7 +534,7 @@ public class IntegrationManager : MonoBehaviour
 
         } else {
 			if (NeedPopup) {
-				GameObject MyPopup = Instantiate (PopUpObj) as GameObject;
+				GameObject MyPopup = Instantiate (PopUpObj);
 				MyPopup.name = "MyPopup";
 				MyPopup.transform.SetParent (CanvasObj.transform, false);
 				MyPopup.GetComponent<GenericPopUp> ().setPopUp ("Billing Initiated Failed", "Failed to purchased (inapp)", "OK", "ok");
@@ -547,7 +547,7 @@ public class IntegrationManager : MonoBehaviour
         {
 			if (NeedPopup) {
 				string successMsg = string.Empty;
-				GameObject MyPopup = Instantiate (PopUpObj) as GameObject;
+				GameObject MyPopup = Instantiate (PopUpObj);
 				MyPopup.name = "MyPopup";
 				if (result.product.id == "cp_1") {
 					
@@ -616,7 +616,7 @@ public class IntegrationManager : MonoBehaviour
 			AndroidInAppPurchaseManager.Instance.Purchase("android.test.Purchased");
         } else {
 			if (NeedPopup) {
-				GameObject MyPopup = Instantiate (PopUpObj) as GameObject;
+				GameObject MyPopup = Instantiate (PopUpObj);
 				MyPopup.name = "MyPopup";
 				MyPopup.transform.SetParent (CanvasObj.transform, false);
 				string e = "Inapp manager not initiated (Inapp)";
@@ -632,7 +632,7 @@ public class IntegrationManager : MonoBehaviour
                 if (UM_InAppPurchaseManager.Client.IsProductPurchased(InAppID))
                 {
 					if (NeedPopup) {
-						GameObject MyPopup = Instantiate (PopUpObj) as GameObject;
+						GameObject MyPopup = Instantiate (PopUpObj);
 						MyPopup.name = "MyPopup";
 						MyPopup.transform.SetParent (CanvasObj.transform, false);
 						string e = "You have already purchased this product: " + InAppID + " (Inapp)";
@@ -646,7 +646,7 @@ public class IntegrationManager : MonoBehaviour
                 }
             } else {
 				if (NeedPopup) {
-					GameObject MyPopup = Instantiate (PopUpObj) as GameObject;
+					GameObject MyPopup = Instantiate (PopUpObj);
 					MyPopup.name = "MyPopup";
 					MyPopup.transform.SetParent (CanvasObj.transform, false);
 					string e = "Inapp manager not initiated (Inapp)";
@@ -663,7 +663,7 @@ public class IntegrationManager : MonoBehaviour
 			UM_InAppPurchaseManager.Client.Purchase(InAppID);
         } else {
 			if (NeedPopup) {
-				GameObject MyPopup = Instantiate (PopUpObj) as GameObject;
+				GameObject MyPopup = Instantiate (PopUpObj);
 				MyPopup.name = "MyPopup";
 				MyPopup.transform.SetParent (CanvasObj.transform, false);
 				string e = "Inapp manager not initiated (Inapp)";
@@ -730,7 +730,7 @@ public class IntegrationManager : MonoBehaviour
 	private void OnNotificationIdLoaded(int notificationid) {
 		if (NeedPopup && (notificationid >= 1)) {
 
-			GameObject MyPopup = Instantiate (PopUpObj) as GameObject;
+			GameObject MyPopup = Instantiate (PopUpObj);
 			MyPopup.name = "MyPopup";
 			MyPopup.transform.SetParent (CanvasObj.transform, false);
 			string e = "App was laucnhed with notification id: " + notificationid.ToString () + " (Local Notifications)";

@@ -174,8 +174,7 @@ public class IntegrationManager : MonoBehaviour
 	private string _reward;
 	public void StartUnityAds()
 	{
-		string gameId = null;
-		gameId = UnityAds_AndroidID;
+		string gameId = UnityAds_AndroidID;
 
 		if (string.IsNullOrEmpty(gameId)) {
 			UnityEngine.Debug.LogError("Failed to initialize Unity Ads. Game ID is null or empty.");
@@ -679,9 +678,7 @@ public class IntegrationManager : MonoBehaviour
     /// <param name="ProductID">Product ID.</param>
     public string getLocalizePrice(string ProductID)
     {
-        string s = string.Empty;
-		s = AndroidInAppPurchaseManager.Client.Inventory.GetProductDetails (ProductID).LocalizedPrice; 
-        return s;
+        return AndroidInAppPurchaseManager.Client.Inventory.GetProductDetails (ProductID).LocalizedPrice;
     }
     #endregion
 

@@ -17,7 +17,7 @@ public class IntegrationManagerTests : SceneTest
     List<string> History() => (List<string>)typeof(IntegrationManager).GetField("delegateHistory", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(im);
 
     [Fact]
-    public void IM1_StartStartsEachServiceAndKeepsOneManager()
+    public void StartStartsEachServiceAndKeepsOneManager()
     {
         Frames(2);
         Assert.True(Manager.Client.tracking && UM_AdManager.Service.initialized && Advertisement.isInitialized);
@@ -31,7 +31,7 @@ public class IntegrationManagerTests : SceneTest
     }
 
     [Fact]
-    public void IM2_AdmobTakesTheUnitIdsAndShowsItsAds()
+    public void AdmobTakesTheUnitIdsAndShowsItsAds()
     {
         Frames(1);
         var settings = GoogleMobileAdSettings.Instance;
@@ -66,7 +66,7 @@ public class IntegrationManagerTests : SceneTest
     }
 
     [Fact]
-    public void IM3_UnityAdsRewardCoinsAndContinues()
+    public void UnityAdsRewardCoinsAndContinues()
     {
         Frames(1);
         Assert.True(im.hasUnityAds_SkippableVideo() && im.hasUnityAds_RewardedVideo());
@@ -104,7 +104,7 @@ public class IntegrationManagerTests : SceneTest
     }
 
     [Fact]
-    public void IM4_HeyzapShowsInterstitialsAndRewardsItsVideos()
+    public void HeyzapShowsInterstitialsAndRewardsItsVideos()
     {
         Frames(1);
         Assert.Equal("heyzap-publisher", HeyzapAds.Service.publisherId);
@@ -132,7 +132,7 @@ public class IntegrationManagerTests : SceneTest
     }
 
     [Fact]
-    public void IM5_WaterfallsTakeTheFirstNetworkWithAnAd()
+    public void WaterfallsTakeTheFirstNetworkWithAnAd()
     {
         Frames(2);
         im.SpecialAdsCalling();
@@ -153,7 +153,7 @@ public class IntegrationManagerTests : SceneTest
     }
 
     [Fact]
-    public void IM6_AnalyticsSendsScreenAndEventHits()
+    public void AnalyticsSendsScreenAndEventHits()
     {
         Frames(1);
         im.UpdateAnalytics("Main Menu");
@@ -162,7 +162,7 @@ public class IntegrationManagerTests : SceneTest
     }
 
     [Fact]
-    public void IM7_PaidPurchasesGrantTheirItemsOnce()
+    public void PaidPurchasesGrantTheirItemsOnce()
     {
         Frames(1);
         UM_InAppPurchaseManager.Client.paymentsAccepted = true;
@@ -191,7 +191,7 @@ public class IntegrationManagerTests : SceneTest
     }
 
     [Fact]
-    public void IM8_NotificationsAreScheduledWhilePausedAndALaunchOneShowsItsPopup()
+    public void NotificationsAreScheduledWhilePausedAndALaunchOneShowsItsPopup()
     {
         Singleton<AndroidNotificationManager>.Instance.launchNotificationId = 1;
         Frames(1);
@@ -204,7 +204,7 @@ public class IntegrationManagerTests : SceneTest
     }
 
     [Fact]
-    public void IM9_EachKindOfShareAndEachShareButtonShares()
+    public void EachKindOfShareAndEachShareButtonShares()
     {
         Frames(1);
         var shared = UM_ShareUtility.Service.shared;
@@ -224,7 +224,7 @@ public class IntegrationManagerTests : SceneTest
     }
 
     [Fact]
-    public void IM10_ChartboostShowsItsAdsAndLogsEachDelegate()
+    public void ChartboostShowsItsAdsAndLogsEachDelegate()
     {
         Frames(2);
         im.ShowChartBoost_Interstitial();
@@ -250,7 +250,7 @@ public class IntegrationManagerTests : SceneTest
     }
 
     [Fact]
-    public void IM11_GameServicesSignInAtStart()
+    public void GameServicesSignInAtStart()
     {
         Frames(1);
         Assert.Equal(UM_ConnectionState.CONNECTED, Singleton<UM_GameServiceManager>.Instance.ConnectionSate);

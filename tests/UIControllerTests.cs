@@ -6,7 +6,7 @@ using Xunit;
 public class UIControllerTests : SceneTest
 {
     [Fact]
-    public void UI1_StartRegistersInArcadeModeAndHidesTheBannerAfterTwoAndAHalfSeconds()
+    public void StartRegistersInArcadeModeAndHidesTheBannerAfterTwoAndAHalfSeconds()
     {
         PlayerPrefs.SetInt("ControllerMode", 1);
         Frames(1);
@@ -20,7 +20,7 @@ public class UIControllerTests : SceneTest
     }
 
     [Fact]
-    public void UI2_TheMachineGunFiresBurstsWhileHeldAndCoolsWhenReleased()
+    public void TheMachineGunFiresBurstsWhileHeldAndCoolsWhenReleased()
     {
         Frames(1);
         ui.OnPressedState();
@@ -47,7 +47,7 @@ public class UIControllerTests : SceneTest
     }
 
     [Fact]
-    public void UI3_TheMissileLaunchesThenWaitsForItsReload()
+    public void TheMissileLaunchesThenWaitsForItsReload()
     {
         Frames(1);
         ui.missileFire();
@@ -62,7 +62,7 @@ public class UIControllerTests : SceneTest
     }
 
     [Fact]
-    public void UI4_AMedikitRestoresHealthAndWithoutOneTheStoreOpens()
+    public void AMedikitRestoresHealthAndWithoutOneTheStoreOpens()
     {
         Frames(1);
         PlayerPrefs.SetInt("MedicPackCount", 1);
@@ -76,7 +76,7 @@ public class UIControllerTests : SceneTest
     }
 
     [Fact]
-    public void UI5_PauseOpensThePauseWindowAndShowsAnAd()
+    public void PauseOpensThePauseWindowAndShowsAnAd()
     {
         Frames(1);
         ui.pauseClick();
@@ -85,7 +85,7 @@ public class UIControllerTests : SceneTest
     }
 
     [Fact]
-    public void UI6_TheStoreButtonOpensTheStore()
+    public void TheStoreButtonOpensTheStore()
     {
         Frames(1);
         ui.storeClicked();
@@ -93,7 +93,7 @@ public class UIControllerTests : SceneTest
     }
 
     [Fact]
-    public void UI7_TheControlLayoutMovesTheButtonsAndTheSecondJoystick()
+    public void TheControlLayoutMovesTheButtonsAndTheSecondJoystick()
     {
         Frames(1);
         ui.setRealisticControls();
@@ -107,7 +107,7 @@ public class UIControllerTests : SceneTest
     }
 
     [Fact]
-    public void UI8_WatchVideoRewardsFiftyCoinsFromHeyzapElseUnityAds()
+    public void WatchVideoRewardsFiftyCoinsFromHeyzapElseUnityAds()
     {
         Frames(1);
         ui.watchVideo();

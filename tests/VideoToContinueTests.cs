@@ -8,7 +8,7 @@ public class VideoToContinueTests : SceneTest
     [InlineData(0, true, "white", true)]
     [InlineData(1, true, "grey", false)]
     [InlineData(0, false, "white", false)]
-    public void V1_TheOfferShowsWithAVideoAndNoContinueUsed(int currentChance, bool isVideoOption, string colour, bool countdown)
+    public void TheOfferShowsWithAVideoAndNoContinueUsed(int currentChance, bool isVideoOption, string colour, bool countdown)
     {
         PlayerPrefs.SetInt("currentChance", currentChance);
         video.isVideoOption = isVideoOption;
@@ -17,7 +17,7 @@ public class VideoToContinueTests : SceneTest
     }
 
     [Fact]
-    public void V2_TheCountdownEmptiesOverTwoHundredFramesThenDisablesTheButton()
+    public void TheCountdownEmptiesOverTwoHundredFramesThenDisablesTheButton()
     {
         Frames(190);
         Assert.True(video.ref_videoBtn.interactable);
@@ -26,7 +26,7 @@ public class VideoToContinueTests : SceneTest
     }
 
     [Fact]
-    public void V3_ACompletedVideoRevivesThePlayerOnce()
+    public void ACompletedVideoRevivesThePlayerOnce()
     {
         Frames(1);
         ui.setRealisticControls();
